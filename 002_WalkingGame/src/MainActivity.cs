@@ -1,9 +1,7 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
-using Android.Util;
 using Android.Widget;
 using Android.Gms.Ads;
 using System;
