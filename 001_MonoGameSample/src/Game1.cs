@@ -24,7 +24,7 @@ namespace MonoGameSample
         /// Bounds are in the layout coordinate space, the same space touches are mapped into with
         /// InputTranslate and InputScale.
         /// </summary>
-        Rectangle SoungMenuBounds = new Rectangle(700, 0, 100, 100);
+        Rectangle SoungMenuBounds = new Rectangle(680, 0, 120, 100);
         Rectangle RateButtonBounds = new Rectangle(700, 380, 100, 100);
         Rectangle AdFreeButtonBounds = new Rectangle(0, 380, 100, 100);
 
@@ -103,9 +103,8 @@ namespace MonoGameSample
                 TouchCollection TC = TouchPanel.GetState();
                 for (int i = 0; i < TC.Count; i++)
                 {
-                    // Every touch in the collection maps TC[0], so only the first finger is tested
-                    // against the menu button, once per active touch.
-                    Vector2 location = Vector2.Transform(TC[0].Position - ScreenManager.InputTranslate, ScreenManager.InputScale);
+                    // Every finger on the screen is tested against the menu button.
+                    Vector2 location = Vector2.Transform(TC[i].Position - ScreenManager.InputTranslate, ScreenManager.InputScale);
                     if (SoungMenuBounds.Contains(location))
                     {
                         songMenu = new ThisGame.Menu.SongMenu();
@@ -149,8 +148,7 @@ namespace MonoGameSample
 
             thePiano.Draw(spriteBatch);
 
-            // The button is drawn at x 680, while the touch area in SoungMenuBounds starts at x
-            // 700.
+            // The button is drawn over its touch area, SoungMenuBounds.
             spriteBatch.Draw(ThisGame.Graphics.BrainButton, new Vector2(680, 0), Color.White);
 
             if (songMenu != null)

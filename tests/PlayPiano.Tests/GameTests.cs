@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -13,6 +15,23 @@ namespace PlayPiano.Tests
 {
     public class GameTests
     {
+        /// <summary>The colour at a layout point of the game's next picture, drawn into a texture.</summary>
+        static Color Pixel(Game1 game, int x, int y)
+        {
+            using var target = new RenderTarget2D(game.GraphicsDevice, 800, 480);
+            game.GraphicsDevice.SetRenderTarget(target);
+            typeof(Game1).GetMethod("Draw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, new object[] { new GameTime() });
+            game.GraphicsDevice.SetRenderTarget(null);
+            return At(target, x, y);
+        }
+
+        static Color At(Texture2D texture, int x, int y)
+        {
+            var pixel = new Color[1];
+            texture.GetData(0, new Rectangle(x, y, 1, 1), pixel, 0, 1);
+            return pixel[0];
+        }
+
         [Fact]
         public void FirstFrameLoadsContentAndBuildsThePiano()
         {
@@ -57,6 +76,13 @@ namespace PlayPiano.Tests
             Assert.False(e0.Touched);
             Assert.Equal(150, e0.Position(Vector2.Zero).Y);
 
+            // A press's sound goes back to the pool once it ends, and the next press plays it again.
+            Thread.Sleep(300);
+            Frames(game);
+            Touch(game, TouchLocationState.Pressed, 250, 400);
+            Assert.Equal(played, Playing(Sounds.WhiteKeys[2]));
+            Touch(game, TouchLocationState.Released, 250, 400);
+
             // The upper part of the keyboard belongs to the black keys; the background above the slider to none.
             Touch(game, TouchLocationState.Pressed, 100, 200);
             Assert.Equal(new[] { "C#0" }, WhiteKeys(game).Concat(BlackKeys(game)).Where(key => key.Touched).Select(key => key.KeyString));
@@ -83,13 +109,22 @@ namespace PlayPiano.Tests
         {
             using var game = StartGame();
 
-            Tap(game, 750, 50);
+            Tap(game, 690, 50);
             Assert.NotNull(Field(game, "songMenu"));
+            // The menu fades in over 255 updates.
+            Assert.NotEqual(At(Graphics.MenuBackground, 400, 400), Pixel(game, 400, 400));
+            Frames(game, 255);
+            Assert.Equal(At(Graphics.MenuBackground, 400, 400), Pixel(game, 400, 400));
             Tap(game, 650, 110);
             Assert.Null(Field(game, "songMenu"));
             Assert.True(Piano(game).SongComplete());
 
-            Tap(game, 750, 50);
+            // A second finger opens the menu while the first rests on a key.
+            Touch(game, TouchLocationState.Pressed, 250, 400);
+            Touch(game, TouchLocationState.Pressed, 750, 50, finger: 1);
+            Assert.NotNull(Field(game, "songMenu"));
+            Touch(game, TouchLocationState.Released, 250, 400);
+            Touch(game, TouchLocationState.Released, 750, 50, finger: 1);
             Tap(game, 400, 215);
             Assert.Null(Field(game, "songMenu"));
             Assert.Equal(27, ((List<string>)Field(Piano(game), "CurrentSong")).Count);

@@ -72,11 +72,11 @@ namespace PlayPiano.Tests
         public static List<PianoKey> BlackKeys(Game1 game) => (List<PianoKey>)Field(Piano(game), "BlackKeys");
         public static Slider Slider(Game1 game) => (Slider)Field(Piano(game), "slider");
 
-        /// <summary>One finger on the screen, fed to TouchPanel as the touch-screen stand-in feeds it, then a frame.</summary>
-        public static void Touch(Game game, TouchLocationState state, float x, float y)
+        /// <summary>A finger on the screen, fed to TouchPanel as the touch-screen stand-in feeds it, then a frame.</summary>
+        public static void Touch(Game game, TouchLocationState state, float x, float y, int finger = 0)
         {
             typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) })
-                .Invoke(null, new object[] { 0, state, new Vector2(x, y) });
+                .Invoke(null, new object[] { finger, state, new Vector2(x, y) });
             game.RunOneFrame();
         }
 

@@ -383,7 +383,7 @@ namespace MonoGameSample.ThisGame
             {
                 try
                 {
-                    Sound.CreateInstance().Play();
+                    Sound.Play();
                     hasPlayed = true;
                 }
                 catch 

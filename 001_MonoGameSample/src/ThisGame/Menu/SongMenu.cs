@@ -74,8 +74,8 @@ namespace MonoGameSample.ThisGame.Menu
 
         public void Draw(SpriteBatch sbatch)
         {
-            sbatch.Draw(Graphics.MenuBackground, Vector2.Zero, Color.White * TransitionAlpha);
-            sbatch.Draw(Graphics.XButton, xButtonBounds, Color.White * TransitionAlpha);
+            sbatch.Draw(Graphics.MenuBackground, Vector2.Zero, Color.White * (TransitionAlpha / 255));
+            sbatch.Draw(Graphics.XButton, xButtonBounds, Color.White * (TransitionAlpha / 255));
 
             foreach (MenuOption option in Options)
                 option.Draw(sbatch);
