@@ -24,7 +24,7 @@ namespace MonoGameSample
         /// Bounds are in the layout coordinate space, the same space touches are mapped into with
         /// InputTranslate and InputScale.
         /// </summary>
-        Rectangle SoungMenuBounds = new Rectangle(680, 0, 120, 100);
+        Rectangle SongMenuBounds = new Rectangle(680, 0, 120, 100);
         Rectangle RateButtonBounds = new Rectangle(700, 380, 100, 100);
         Rectangle AdFreeButtonBounds = new Rectangle(0, 380, 100, 100);
 
@@ -105,7 +105,7 @@ namespace MonoGameSample
                 {
                     // Every finger on the screen is tested against the menu button.
                     Vector2 location = Vector2.Transform(TC[i].Position - ScreenManager.InputTranslate, ScreenManager.InputScale);
-                    if (SoungMenuBounds.Contains(location))
+                    if (SongMenuBounds.Contains(location))
                     {
                         songMenu = new ThisGame.Menu.SongMenu();
                     }
@@ -148,8 +148,7 @@ namespace MonoGameSample
 
             thePiano.Draw(spriteBatch);
 
-            // The button is drawn over its touch area, SoungMenuBounds.
-            spriteBatch.Draw(ThisGame.Graphics.BrainButton, new Vector2(680, 0), Color.White);
+            spriteBatch.Draw(ThisGame.Graphics.BrainButton, SongMenuBounds.Location.ToVector2(), Color.White);
 
             if (songMenu != null)
                 songMenu.Draw(spriteBatch);
