@@ -11,10 +11,10 @@ using System.Threading;
 
 namespace WalkingGame
 {
-    class mAdLister : AdListener
+    class InterstitialAdListener : AdListener
     {
         InterstitialAd myad;
-        public mAdLister(ref InterstitialAd ad)
+        public InterstitialAdListener(InterstitialAd ad)
         {
             myad = ad;
         }
@@ -22,17 +22,13 @@ namespace WalkingGame
         public override void OnAdClosed()
         {
  	        base.OnAdClosed();
-            var requestbuilder = new AdRequest.Builder();
-            var adRequest = requestbuilder.Build();
-            myad.LoadAd(adRequest);
+            myad.LoadAd(new AdRequest.Builder().Build());
         }
 
         public override void OnAdFailedToLoad(int errorCode)
         {
             base.OnAdFailedToLoad(errorCode);
-            var requestbuilder = new AdRequest.Builder();
-            var adRequest = requestbuilder.Build();
-            myad.LoadAd(adRequest);
+            myad.LoadAd(new AdRequest.Builder().Build());
         }
 
     }
@@ -79,7 +75,7 @@ namespace WalkingGame
 
             // The listener reloads the interstitial after each close or failed load, so the timer
             // always has a fresh ad to show.
-            interstitial.AdListener = new mAdLister(ref interstitial);
+            interstitial.AdListener = new InterstitialAdListener(interstitial);
             // Fires first 10000 ms after start, then every 60000 ms, on a thread-pool thread; Show
             // touches the ad view, so it is marshalled to the UI thread.
             _timer = new Timer((o) =>
@@ -91,9 +87,7 @@ namespace WalkingGame
             }, null, 10000, 60000);
 
             // First load of the interstitial; later loads come from the listener.
-            var requestbuilder = new AdRequest.Builder();
-            var adRequest = requestbuilder.Build();
-            interstitial.LoadAd(adRequest);
+            interstitial.LoadAd(new AdRequest.Builder().Build());
 
             var g = new MonoGameSample.Game1();
 
@@ -108,11 +102,11 @@ namespace WalkingGame
         {
             // FrameLayout stacks children in order: game view first, then the two banner rows
             // drawn over it.
-            var r = new FrameLayout(this);
+            var rootLayout = new FrameLayout(this);
             var bottomLayout = new LinearLayout(this);
             bottomLayout.Orientation = Orientation.Horizontal;
             bottomLayout.SetGravity(GravityFlags.Bottom | GravityFlags.CenterHorizontal);
-            r.AddView(window);
+            rootLayout.AddView(window);
 
             // The bottom banner uses SmartBanner to span the landscape width; the top one keeps
             // the fixed Banner size.
@@ -135,23 +129,17 @@ namespace WalkingGame
             topLayout.Orientation = Orientation.Horizontal;
             topLayout.SetGravity(GravityFlags.Top | GravityFlags.CenterHorizontal);
             topLayout.AddView(adViewTop);
-            r.AddView(bottomLayout);
-            r.AddView(topLayout);
+            rootLayout.AddView(bottomLayout);
+            rootLayout.AddView(topLayout);
 
-            SetContentView(r);
+            SetContentView(rootLayout);
 
             // Any exception from loading the banners is swallowed so the game still starts without
             // them.
             try
             {
-                var requestbuilder = new AdRequest.Builder();
-                var adRequest = requestbuilder.Build();
-                adView.LoadAd(adRequest);
-
-
-                var requestbuilder1 = new AdRequest.Builder();
-                var adRequest1 = requestbuilder1.Build();
-                adViewTop.LoadAd(adRequest1);
+                adView.LoadAd(new AdRequest.Builder().Build());
+                adViewTop.LoadAd(new AdRequest.Builder().Build());
             }
             catch (Exception)
             { }
