@@ -17,7 +17,7 @@ namespace MonoGameSample
             get
             {
                 var vp = Device.Viewport;
-                return new Vector2(vp.X, Device.Viewport.Y);
+                return new Vector2(vp.X, vp.Y);
             }
         }
 
@@ -26,7 +26,7 @@ namespace MonoGameSample
             var vp = Device.Viewport;
             // Both axes use the width ratio, so the layout scales uniformly; e.g. a
             // 1200-pixel-wide viewport gives a factor of 1.5 on both X and Y.
-            return Matrix.CreateScale(vp.Width / 800.0f, Device.Viewport.Width / 800.0f, 1);
+            return Matrix.CreateScale(vp.Width / 800.0f, vp.Width / 800.0f, 1);
         }
     }
 }
