@@ -50,41 +50,41 @@ namespace MonoGameSample.ThisGame
         public MainPiano()
         {
             Keys = new List<PianoKey>();
-            int r = 0;
-            int rs = 0;
+            int octave = 0;
+            int keysInOctave = 0;
             // Builds 36 white keys, 100 px apart. Each key's sound is Sounds.WhiteKeys[b], so
             // Sounds.Load must have filled at least 36 entries.
             for (int b = 0; b < 36; b++)
             {
-                char I = 'C';
+                char letter = 'C';
 
                 if (b > 0)
                 {
                     // Letters cycle C, D, E, F, G, A, B and then back to C: any letter after F is
                     // followed by 'A', and the next key after B becomes 'C'.
-                    char C = Keys[b - 1].KeyLetter[0];
-                    if (C <= 'F')
+                    char previousLetter = Keys[b - 1].KeyLetter[0];
+                    if (previousLetter <= 'F')
                     {
-                        C++;
-                        I = C;
+                        previousLetter++;
+                        letter = previousLetter;
                     }
                     else
                     {
-                        I = 'A';
+                        letter = 'A';
                     }
                 }
 
-                // Because rs resets every seven keys, keys 0 to 6 are octave 0 and keys 7 to 13
-                // are octave 1, and so on up to octave 5 at keys 35. The octave number changes at
-                // C, not at A.
-                if (rs >= 7)
+                // Because keysInOctave resets every seven keys, keys 0 to 6 are octave 0 and keys 7
+                // to 13 are octave 1, and so on up to octave 5 at keys 35. The octave number changes
+                // at C, not at A.
+                if (keysInOctave >= 7)
                 {
-                    r++;
-                    rs = 0;
+                    octave++;
+                    keysInOctave = 0;
                 }
 
-                Keys.Add(new PianoKey(new Vector2(b * 100, 150), Graphics.Key, Graphics.Key_pressed, Sounds.WhiteKeys[b], true, I.ToString(), r));
-                rs++;
+                Keys.Add(new PianoKey(new Vector2(b * 100, 150), Graphics.Key, Graphics.Key_pressed, Sounds.WhiteKeys[b], true, letter.ToString(), octave));
+                keysInOctave++;
             }
 
             BlackKeys = new List<PianoKey>();
@@ -308,7 +308,7 @@ namespace MonoGameSample.ThisGame
             get
             {
                 // Builds a string like "C#2" or "E0", which is compared with song note strings.
-                return (keyLetter + octave.ToString()).ToString();
+                return keyLetter + octave.ToString();
             }
         }
 
