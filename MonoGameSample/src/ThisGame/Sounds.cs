@@ -18,8 +18,7 @@ namespace MonoGameSample.ThisGame
             // 0 to 24. Numbering is 1-based, indexes are 0-based.
             for (int i = 1; i <= 36; i++)
             {
-                string s = "Sounds/" + i.ToString() + ".wav";
-                using (Stream titleStream = TitleContainer.OpenStream("Content/" + s))
+                using (Stream titleStream = TitleContainer.OpenStream("Content/Sounds/" + i.ToString() + ".wav"))
                 {
                     // Load appends to the lists without clearing them, so calling it twice doubles
                     // the lists, while the indices still refer to the first set.
@@ -28,8 +27,7 @@ namespace MonoGameSample.ThisGame
             }
             for (int i = 1; i <= 25; i++)
             {
-                string s = "Sounds/b/b" + i.ToString() + ".wav";
-                using (Stream titleStream = TitleContainer.OpenStream("Content/" + s))
+                using (Stream titleStream = TitleContainer.OpenStream("Content/Sounds/b/b" + i.ToString() + ".wav"))
                 {
                     BlackKeys.Add(SoundEffect.FromStream(titleStream));
                 }
