@@ -60,14 +60,14 @@ namespace WalkingGame
 		{
 			base.OnCreate (bundle);
 
-            var pm = AndroidPlaystoreAudit.Instance;
+            var ratePrompt = AndroidPlaystoreAudit.Instance;
             // Prompt to rate after 10 seconds and 2 uses; "remind later" waits 30 seconds,
             // matching the button text.
-            pm.TimeUntilPrompt = new TimeSpan(0, 0, 10);
-            pm.UsesUntilPrompt = 2;
-            pm.RemindLaterButtonText = "Remind me in 30 seconds";
-            pm.RemindLaterTimeToWait = new TimeSpan(0, 0, 30);
-            pm.Run(this);
+            ratePrompt.TimeUntilPrompt = new TimeSpan(0, 0, 10);
+            ratePrompt.UsesUntilPrompt = 2;
+            ratePrompt.RemindLaterButtonText = "Remind me in 30 seconds";
+            ratePrompt.RemindLaterTimeToWait = new TimeSpan(0, 0, 30);
+            ratePrompt.Run(this);
 
             interstitial = new InterstitialAd(this);
             interstitial.AdUnitId = AD_UNIT_INTERSTITIAL_ID;
@@ -89,12 +89,12 @@ namespace WalkingGame
             // First load of the interstitial; later loads come from the listener.
             interstitial.LoadAd(new AdRequest.Builder().Build());
 
-            var g = new MonoGameSample.Game1();
+            var game = new MonoGameSample.Game1();
 
             // The game's view is fetched before Run so it can be wrapped in the ad layout.
-            createAds((View)g.Services.GetService(typeof(View)));
+            createAds((View)game.Services.GetService(typeof(View)));
 
-			g.Run ();
+			game.Run ();
 
 		}
 
